@@ -121,8 +121,8 @@ namespace Dot.StreamObject
 
         public void Close()
         {
-            End(false);
             _writeable = false;
+            End(false);
             if (_connection != null)
                 _connection.Close();
             _connection = null;
@@ -205,7 +205,7 @@ namespace Dot.StreamObject
 
         private static object DbValue(object value)
         {
-            if (value == null) return DBNull.Value;
+            if (value == null || (value is DateTime && (DateTime)value == DateTime.MinValue)) return DBNull.Value;
             if (value is bool) return (bool)value ? 1L : 0L;
             if (value is DateTime) return ((DateTime)value).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
             return value;
