@@ -2,10 +2,6 @@ using System;
 using System.Configuration;
 using System.Data.Common;
 using System.IO;
-using System.Web;
-using System.Web.SessionState;
-using Dot.StreamObject;
-using Ixlelin.UserPanel;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -15,7 +11,7 @@ namespace UID02187A.Tests
     /// <summary>Each test gets a fresh database made from the project's SQL files.</summary>
     public abstract class Database : IDisposable
     {
-        private readonly string _dir = Path.Combine(Path.GetTempPath(), "uid02187a-" + Guid.NewGuid().ToString("N"));
+        protected readonly string _dir = Path.Combine(Path.GetTempPath(), "uid02187a-" + Guid.NewGuid().ToString("N"));
 
         protected Database()
         {
@@ -43,7 +39,6 @@ namespace UID02187A.Tests
 
         public void Dispose()
         {
-            HttpContext.Current = null;
             Directory.Delete(_dir, true);
         }
     }
