@@ -206,5 +206,77 @@ namespace UID02187A.Tests
             Assert.Contains("value=\"UPDATE|VIEW||\"", _html);
             Assert.Equal("Welcome", Sql("SELECT SMS_TITLE FROM ZNSMSTBM WHERE SMS_ID = '000000000001'"));
         }
+
+        private List<string> Rows()
+        {
+            return Regex.Matches(_html, "value=\"PICKUP\\|VIEW\\|\\|([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value).ToList();
+        }
+
+        [Fact]
+        public void The_list_shows_15_rows_a_page_marks_the_current_one_and_reaches_the_other_pages()
+        {
+            Sql(string.Concat(Enumerable.Range(1, 20).Select(n => Row(n, "Bulk " + n))));
+            Open("ZZLiveBlock=DEMO");
+            Assert.Contains("<th>Title</th>", _html);
+            Assert.Equal(15, Rows().Count);
+            Assert.Contains("<tr class=\"current\"><td><button type=\"submit\" name=\"ZZEvent\" value=\"PICKUP|VIEW||" + Rows()[0] + "\"", _html);
+            Click("Wxf_Page", "2");
+            Assert.Equal(7, Rows().Count);
+            Assert.Equal("Welcome", Field("SMS_TITLE"));
+            Button("LAST|VIEW||");
+            Assert.Equal(7, Rows().Count);
+            Assert.Contains("<tr class=\"current\"><td><button type=\"submit\" name=\"ZZEvent\" value=\"PICKUP|VIEW||" + Rows()[6] + "\"", _html);
+        }
+
+        [Fact]
+        public void Picking_a_row_shows_its_message()
+        {
+            Open("ZZLiveBlock=DEMO");
+            Button("PICKUP|VIEW||" + Rows()[1]);
+            Assert.Equal("Meeting", Field("SMS_TITLE"));
+        }
+
+        [Fact]
+        public void Lookup_searches_any_column_or_the_chosen_one_and_filters_the_list()
+        {
+            Open("ZZLiveBlock=DEMO");
+            Assert.Contains("<input type=\"hidden\" name=\"Txt_Quick_Field\" value=\"ZZLOOKUP_ANY_COLUMN\">", _html);
+            Click("ZZLookup", "monday", "ZZEvent=LOOKUP|VIEW||");
+            Assert.Equal("Meeting", Field("SMS_TITLE"));
+            Assert.Single(Rows());
+            Click("ZZLookup", "nowhere", "ZZEvent=LOOKUP|VIEW||");
+            Assert.Equal("Meeting", Field("SMS_TITLE"));
+            Assert.Empty(Rows());
+            Sql("INSERT INTO ZZSETTING VALUES ('ZZLOOKUP_ANY_COLUMN', 'NO')");
+            Open("ZZLiveBlock=DEMO");
+            Assert.Equal(5, Regex.Matches(_html, "<option").Count);
+            Click("ZZLookup", "demo", "Txt_Quick_Field=ZNSMSTBM.SMS_INCEPT", "ZZEvent=LOOKUP|VIEW||");
+            Assert.Equal("Meeting", Field("SMS_TITLE"));
+            Assert.Single(Rows());
+        }
+
+        [Fact]
+        public void ACTIVETAB_brings_back_the_record_lookup_column_and_stage_of_the_session()
+        {
+            Sql("INSERT INTO ZZSETTING VALUES ('ZZLOOKUP_ANY_COLUMN', 'NO')");
+            Open("ZZLiveBlock=DEMO");
+            Click("ZZLookup", "meet", "Txt_Quick_Field=ZNSMSTBM.SMS_TITLE", "ZZEvent=LOOKUP|VIEW|S2|");
+            Open("ZZLiveBlock=DEMO", "ZZEventArgs=ACTIVETAB");
+            Assert.Equal("Meeting", Field("SMS_TITLE"));
+            Assert.Contains("name=\"ZZLookup\" value=\"meet\"", _html);
+            Assert.Contains("value=\"ZNSMSTBM.SMS_TITLE\" selected", _html);
+            Assert.Equal("S2", Span("USTAGE_CODE"));
+            Assert.Single(Rows());
+        }
+
+        [Fact]
+        public void A_configured_custom_field_appears_of_its_type_with_its_caption_and_place()
+        {
+            Sql("INSERT INTO ZZCDF (UID_CODE, CDF_CODE, CDF_TP_CODE, CDF_NAME01, ORDINAL) VALUES "
+                + "('UID02187A', 'DUE', 'D', 'Due date', 105500), ('UID02187A', 'URGENT', 'L', 'Urgent', 101000)");
+            Open("ZZLiveBlock=DEMO");
+            Assert.Matches("Recipient</label>.*>Due date</label></th><td><input type=\"text\" name=\"Txt_CDF_DUE\"[^>]* title=.*Title</label>", _html);
+            Assert.Matches(">Urgent</label></th><td><input type=\"checkbox\" disabled>.*Sender</label>", _html);
+        }
     }
 }
