@@ -84,10 +84,12 @@ namespace UID02187A.Tests
 
         private string Button(string ev, params string[] changes) { return Click("ZZEvent", ev, changes); }
 
+        /// <summary>A field's value, with * behind it when it is editable.</summary>
         private string Field(string name)
         {
             Match m = Regex.Match(_html, "name=\"Txt_ZNSMSTBM_" + name + "\" id=\"[^\"]*\"(?: value=\"([^\"]*)\"([^>]*)>|([^>]*)>([^<]*)</textarea>)");
-            return WebUtility.HtmlDecode(m.Groups[1].Value + m.Groups[4].Value) + (m.Groups[2].Value + m.Groups[3].Value).Contains("readonly").ToString().Replace("True", "").Replace("False", "*");
+            bool editable = !(m.Groups[2].Value + m.Groups[3].Value).Contains("readonly");
+            return WebUtility.HtmlDecode(m.Groups[1].Value + m.Groups[4].Value) + (editable ? "*" : "");
         }
 
         private string Span(string name) { return Regex.Match(_html, "id=\"Txt_ZNSMSTBM_" + name + "\">([^<]*)<").Groups[1].Value; }
