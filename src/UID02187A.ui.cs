@@ -321,16 +321,18 @@ namespace Ixlelin.UserPanel
             }
             catch (Exception e)
             {
+                _UID02187AV.Exceptions.Add(new LogisticException("UID02187A", "SystemError", e.Message));
                 ZZTrace.Error(ZFILE_NAME, e);
 
                 try
                 {
-                    // Non-LogisticException errors are only traced and are not added to the view's
-                    // Exceptions, so the screen shows no message for them.
+                    // Other errors are shown as SystemError with their message; a failing
+                    // rollback is logged and swallowed as above.
                     Trans.RollBack();
                 }
-                catch (Exception)
+                catch (Exception e1)
                 {
+                    ZZTrace.Error(ZFILE_NAME, e1);
                 }
             }
             finally

@@ -129,7 +129,7 @@ public class UID02187AM : BLogic
 		objZZQLite		.Make();
 		QueryRows	objQueryRows	= new QueryRows(this.Trans);
 		objQueryRows	.CommandText	= objZZQLite.SQLStatement;
-		objQueryRows	.Top			= 10;
+		objQueryRows	.Top			= objSQLStatement.Restrict;
 		objQueryRows	.Open();
 		
 		Wxf			objWxf		= new Wxf();
@@ -288,7 +288,6 @@ public class UID02187AM : BLogic
 		{
 			foreach(ZNSMSTBMEntity objEntity in objEntitys)
 			{
-				Dot.StreamObject.ZZTrace.IXLELIN_DEBUG_LOG	= true;
 				_Entity.SMS_ID						= objEntity.SMS_ID;
 				_Entity.READ_BIT						= objEntity.READ_BIT;
 				_Entity.SMS_SENDER						= objEntity.SMS_SENDER;
@@ -366,7 +365,7 @@ public class UID02187AM : BLogic
 		objEntity.SMS_INCEPT=_Entity.SMS_INCEPT;
 		objEntity.SMS_TITLE=_Entity.SMS_TITLE;
 		objEntity.SMS_CONTENT=_Entity.SMS_CONTENT;
-		objEntity.ZADD_DATE=_Entity.ZADD_DATE;
+		_Entity.ZADD_DATE=objEntity.ZADD_DATE;
 
 		this.Trans.SaveChanges(objEntity);
 		_Entity.DATA_STATUS_CODE = "Verified";

@@ -164,6 +164,12 @@ namespace UID02187A.Tests
             Button("CANCEL|VIEW||");
             Assert.Equal("Welcome", Field("SMS_TITLE"));
             Assert.Equal("3", Sql("SELECT COUNT(*) FROM ZNSMSTBM"));
+            Sql("CREATE TRIGGER refuse BEFORE INSERT ON ZNSMSTBM BEGIN SELECT RAISE(ABORT, 'refused'); END");
+            Button("DEFAULT|ADDNEW||");
+            Button("ADDNEW|VIEW||", "Txt_ZNSMSTBM_SMS_TITLE=Refused");
+            Assert.Equal("SystemError", Errors());
+            Assert.Equal("Refused*", Field("SMS_TITLE"));
+            Assert.Equal("3", Sql("SELECT COUNT(*) FROM ZNSMSTBM"));
         }
 
         [Fact]
