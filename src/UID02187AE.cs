@@ -171,7 +171,7 @@ namespace Ixlelin.UserPanel
 		}
 
 		/// <summary>
-		/// *Grant 資料權限欄위
+		/// *Grant 資料權限欄位
 		/// </summary>	
 		public String USECURITY_CODE1
 		{
@@ -181,7 +181,7 @@ namespace Ixlelin.UserPanel
 		private String _USECURITY_CODE1 = "";
 
 		/// <summary>
-		/// *Grant 資料權限欄위
+		/// *Grant 資料權限欄位
 		/// </summary>	
 		public String USECURITY_CODE2
 		{
@@ -191,7 +191,7 @@ namespace Ixlelin.UserPanel
 		private String _USECURITY_CODE2 = "";
 
 		/// <summary>
-		/// *Grant 資料權限欄위
+		/// *Grant 資料權限欄位
 		/// </summary>	
 		public String USECURITY_CODE3
 		{
@@ -201,7 +201,7 @@ namespace Ixlelin.UserPanel
 		private String _USECURITY_CODE3 = "";
 
 		/// <summary>
-		/// *Grant 資料權限欄위
+		/// *Grant 資料權限欄位
 		/// </summary>	
 		public String USECURITY_CODE4
 		{
@@ -211,7 +211,7 @@ namespace Ixlelin.UserPanel
 		private String _USECURITY_CODE4 = "";
 
 		/// <summary>
-		/// *Grant 資料權限欄위
+		/// *Grant 資料權限欄位
 		/// </summary>	
 		public String USECURITY_CODE5
 		{
@@ -221,7 +221,7 @@ namespace Ixlelin.UserPanel
 		private String _USECURITY_CODE5 = "";
 
 		/// <summary>
-		/// *Grant 資料權限欄위
+		/// *Grant 資料權限欄位
 		/// </summary>	
 		public String USECURITY_CODE6
 		{
@@ -231,7 +231,7 @@ namespace Ixlelin.UserPanel
 		private String _USECURITY_CODE6 = "";
 
 		/// <summary>
-		/// *Grant 資料權限欄위
+		/// *Grant 資料權限欄位
 		/// </summary>	
 		public int USECURITY_RIGHT
 		{
