@@ -191,29 +191,29 @@ public class UID02187AM : BLogic
 		objRetrieveEntity.Top			= objEventArgs.Top;
 		objCondition					= objRetrieveEntity.NewCondition();
 		//get Order By ASC or DESC
-		bool	_orderByAct	= _Setting.getBoolean( "ZZOrderByAsc" , "YES");
+		bool	_orderByAsc	= _Setting.getBoolean( "ZZOrderByAsc" , "YES");
 
 		switch (objEventArgs.UDEF_CODE) {
 			case "FIRST":
-				objRetrieveEntity.OrderBy("SMS_ID" , _orderByAct);
+				objRetrieveEntity.OrderBy("SMS_ID" , _orderByAsc);
 				break;
 			case "LAST":
-				objRetrieveEntity.OrderBy("SMS_ID" , ! _orderByAct);
+				objRetrieveEntity.OrderBy("SMS_ID" , ! _orderByAsc);
 				break;
 			case "NEXT":
 				if(_Entity.P_DATA == "")
 				{
-					if (_orderByAct) objCondition.GreaterThan("SMS_ID" , _Entity.SMS_ID); else objCondition.LessThan("SMS_ID" , _Entity.SMS_ID);
+					if (_orderByAsc) objCondition.GreaterThan("SMS_ID" , _Entity.SMS_ID); else objCondition.LessThan("SMS_ID" , _Entity.SMS_ID);
 				}
 				else
 				{
-					if (_orderByAct) objCondition.GreaterThan("SMS_ID" , _Entity.P_DATA); else objCondition.LessThan("SMS_ID" , _Entity.P_DATA);
+					if (_orderByAsc) objCondition.GreaterThan("SMS_ID" , _Entity.P_DATA); else objCondition.LessThan("SMS_ID" , _Entity.P_DATA);
 				}
-				objRetrieveEntity.OrderBy("SMS_ID", _orderByAct);
+				objRetrieveEntity.OrderBy("SMS_ID", _orderByAsc);
 				break;
 			case "PREV":
-				if (_orderByAct) objCondition.LessThan("SMS_ID" , _Entity.SMS_ID); else objCondition.GreaterThan("SMS_ID" , _Entity.SMS_ID);
-				objRetrieveEntity.OrderBy("SMS_ID" , ! _orderByAct);
+				if (_orderByAsc) objCondition.LessThan("SMS_ID" , _Entity.SMS_ID); else objCondition.GreaterThan("SMS_ID" , _Entity.SMS_ID);
+				objRetrieveEntity.OrderBy("SMS_ID" , ! _orderByAsc);
 				break;
 			case "LOOKUP":
 				Dot.StreamObject.ZZTrace.Debug(ZFILE_NAME, "...LOOKUP_COLUMN_NAME...[" + objEventArgs.Data["LOOKUP_COLUMN_NAME"])	;
@@ -236,24 +236,24 @@ public class UID02187AM : BLogic
 						objCondition.Expression( ColumnName , strLookupData);
 					}
 				}
-				objRetrieveEntity.OrderBy( "SMS_ID" , _orderByAct);
+				objRetrieveEntity.OrderBy( "SMS_ID" , _orderByAsc);
 				break;
 			case "ACTIVETAB":
 				if( _Entity.SMS_ID != "" ) 
 				{
 					objCondition.Equals("SMS_ID" , _Entity.SMS_ID);
 				}
-				objRetrieveEntity.OrderBy( "SMS_ID" , _orderByAct);
+				objRetrieveEntity.OrderBy( "SMS_ID" , _orderByAsc);
 				break;
 			case "CANCEL":
-				objRetrieveEntity.OrderBy("SMS_ID" , _orderByAct);
+				objRetrieveEntity.OrderBy("SMS_ID" , _orderByAsc);
 				break;
 			default:
 				if( _Entity.SMS_ID != "" ) 
 				{
 					objCondition.Equals("SMS_ID" , _Entity.SMS_ID);
 				}	
-				objRetrieveEntity.OrderBy( "SMS_ID" , _orderByAct);
+				objRetrieveEntity.OrderBy( "SMS_ID" , _orderByAsc);
 				break;
 		}
 		_DataPermission.AccessCondition(objCondition);
@@ -481,10 +481,10 @@ public class UID02187AM : BLogic
 	/// <summary>
 	/// UserDefine action of the UID02187A
 	/// </summary>
-	/// <param name="cMethod" >XEventArgs Instance</param>
+	/// <param name="objEventArgs" >XEventArgs Instance</param>
 	/// <param name="_Entity" >UID02187AE Instance</param>
 	/// <returns>UID02187AE</returns>
-	public UID02187AE UserDefine(XEventArgs cMethod , UID02187AE _Entity)
+	public UID02187AE UserDefine(XEventArgs objEventArgs , UID02187AE _Entity)
 	{
 		return _Entity;
 	}
