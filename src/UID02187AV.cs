@@ -205,11 +205,11 @@ namespace Ixlelin.UserPanel
 			_WebOption.STATUS_CODE = "VIEW";
 			_WebOption.VIEW_STATUS_CODE = "VIEW";
 			//--Creación de Look_up
-			bool pbBoolean = oZZSetting.getBoolean("ZZLOOKUP_ANY_COLUMN", "YES");
+			bool pbLookupAnyColumn = oZZSetting.getBoolean("ZZLOOKUP_ANY_COLUMN", "YES");
 			// When "any column" lookup is enabled, which is the default "YES", it is offered as
 			// the first option, and the option list's status and view stage are switched to
 			// HIDDEN.
-			if(pbBoolean)
+			if(pbLookupAnyColumn)
 			{
 
 				_WebOption.Add("ZZLOOKUP_ANY_COLUMN",  _Captions.Caption(UID_CODE,  "lbl"  + "_" + "ZZLOOKUP_ANY_COLUMN")) ;
@@ -375,7 +375,7 @@ namespace Ixlelin.UserPanel
 			objZNSMSTBM_ZADD_DATE.NEW_LINE = true;
 			objZNSMSTBM_ZADD_DATE.NEW_CELL = true;
 			objZNSMSTBM_ZADD_DATE.LINE_REVEAL = false;
-			objZNSMSTBM_ZADD_DATE.Title =  _Captions.Caption("lbl_Date_Column_Title"); ;
+			objZNSMSTBM_ZADD_DATE.Title =  _Captions.Caption("lbl_Date_Column_Title");
 			oXForm.AddObject(objZNSMSTBM_ZADD_DATE);
 
             // Process must run before ZZCDFS is read. Each configured custom field becomes one
@@ -392,7 +392,7 @@ namespace Ixlelin.UserPanel
                 else if (oXContext.getValue("CDF_TP_CODE") == "N") { objCom = new WebFloatBox(); }
                 else { objCom = new WebTextBox(); }
 
-                objCom.Name = "Txt_CDF_" + oXContext.getValue("CDF_CODE"); ;
+                objCom.Name = "Txt_CDF_" + oXContext.getValue("CDF_CODE");
                 objCom.Length = oXContext.getInteger("CDF_LENGTH");
                 objCom.Height = 1;
                 objCom.Decimal_Point = oXContext.getInteger("DECIMAL_POINT");
