@@ -353,7 +353,6 @@ namespace Ixlelin.UserPanel
             // action; DbName must be set here because Process opens the transaction with it
             // afterwards.
             DbName = _UID02187AV.DbName;
-            DbName = _UID02187AV.DbName;
             ZZEventArgs = _UID02187AV.ZZEventArgs;
             ZZVIEW_STATUS_CODE = _UID02187AV.ZZVIEW_STATUS_CODE;
             _UID02187AM.ZZLOGON_ID = _UID02187AV.ZZLOGON_ID;
